@@ -115,6 +115,7 @@ public class Evledex4Unity {
     public void CloseBanner()
     {
         Debug.Log("+++ CloseBanner:");
+        mAndroidAdClass.CallStatic("closeBanner", mActivity);
     }
 
     /*
@@ -178,13 +179,13 @@ public class Evledex4Unity {
     public void SetTime()
     {
         Debug.Log("+++ current day:" + DateTime.Now.Day);
-        // Compares day of month only, so the same day in a different month counts as already
-        // shared.
-        if (DateTime.Now.Day != PlayerPrefs.GetInt("last_time",0))
+        // Compares the whole date, kept as yyyymmdd.
+        int today = DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day;
+        if (today != PlayerPrefs.GetInt("last_time",0))
         {
             notLogin = true;
         }
-        PlayerPrefs.SetInt("last_time", DateTime.Now.Day);
+        PlayerPrefs.SetInt("last_time", today);
     }
 
     /*
@@ -317,8 +318,7 @@ public class Evledex4Unity {
         {
             PlayerPrefs.SetInt("car2", s - 1);
             Debug.Log("+++ car2:" + (s - 1));
-            // Reaching zero unlocks the car and falls through to the next car without decrementing
-            // it, only showing its starting icon.
+            // Reaching zero unlocks the car and only shows the next car's starting icon.
             if (s - 1 == 0)
             {
                 Toast("Congratulation ! Get the blue car !");
@@ -326,6 +326,7 @@ public class Evledex4Unity {
                 SecureSaveGameManager.saveHasCar2(true, true);
                 car2.SetActive(false);
                 Instance.ShowVideoIcon("310_icon");
+                return;
             }
             else if (s - 1 > 0)
             {
@@ -349,6 +350,7 @@ public class Evledex4Unity {
                 SecureSaveGameManager.saveHasCar3(true, true);
                 car3.SetActive(false);
                 Instance.ShowVideoIcon("415_icon");
+                return;
             }
             else if (s - 1 > 0)
             {

@@ -32,4 +32,58 @@ public class BridgeTests
         bridge.ShowVideoAd("1");
         Assert.Equal(1, rewards);
     }
+
+    [Fact]
+    public void CarVideoBackCountsEachVideoTowardOneCar()
+    {
+        GameObject car2 = new GameObject(), car3 = new GameObject(), car4 = new GameObject();
+        Globals.hasCar2 = Globals.hasCar3 = Globals.hasCar4 = false;
+        bridge.ShowCarVideoIcon();
+        Assert.Equal("25_icon", UnityCallOnline.icon);
+
+        for (int i = 0; i < 5; i++)
+        {
+            bridge.CarVideoBack(car2, car3, car4);
+        }
+        Assert.True(Globals.hasCar2);
+        Assert.Equal(1, PlayerPrefs.GetInt("hasCar2", 0));
+        Assert.False(car2.activeSelf);
+        Assert.Equal(10, PlayerPrefs.GetInt("car3", 10));
+        Assert.Equal("310_icon", UnityCallOnline.icon);
+
+        bridge.CarVideoBack(car2, car3, car4);
+        Assert.Equal(9, PlayerPrefs.GetInt("car3", 10));
+        bridge.ShowCarVideoIcon();
+        Assert.Equal("39_icon", UnityCallOnline.icon);
+
+        PlayerPrefs.SetInt("car3", 1);
+        bridge.CarVideoBack(car2, car3, car4);
+        Assert.True(Globals.hasCar3);
+        Assert.Equal(15, PlayerPrefs.GetInt("car4", 15));
+        Assert.Equal("415_icon", UnityCallOnline.icon);
+    }
+
+    [Fact]
+    public void LoginFBSharesOnceADate()
+    {
+        DateTime now = DateTime.Now;
+        PlayerPrefs.SetInt("last_time", now.Year * 10000 + (now.Month % 12 + 1) * 100 + now.Day);
+        bridge.SetTime();
+        bridge.LoginFB();
+        Assert.Equal("Facebook share", UnityCallOnline.shown);
+
+        UnityCallOnline.shown = null;
+        PlayerPrefs.SetInt("last_time", now.Year * 10000 + now.Month * 100 + now.Day);
+        Evledex4Unity fresh = new Evledex4Unity();
+        fresh.SetTime();
+        fresh.LoginFB();
+        Assert.Null(UnityCallOnline.shown);
+    }
+
+    [Fact]
+    public void CloseBannerReachesTheAdSdk()
+    {
+        bridge.CloseBanner();
+        Assert.Equal("banner closed", UnityCallOnline.shown);
+    }
 }
