@@ -25,6 +25,7 @@ namespace UnityEngine
 
         public void Dispose()
         {
+            // No Java reference is held here, so there is nothing to release.
         }
 
         protected T Invoke<T>(object target, string methodName, object[] args)
