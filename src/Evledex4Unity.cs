@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 public class Evledex4Unity {
     //包名+广告类+方法
-    private readonly string AdndroidAdPackageName = "com.sdkcallsep.UnityCallOnline";
+    private readonly string AndroidAdClassName = "com.sdkcallsep.UnityCallOnline";
     //包名+支付类+方法
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private readonly string AndroidPayClassName = "paycom.paysepnew.PayCallOnline";
@@ -36,7 +36,7 @@ public class Evledex4Unity {
     private AndroidJavaClass mAndroidAdClass = null;
     private AndroidJavaClass mAndroidPayClass = null;
 
-    private AndroidJavaObject mAdnroidGameObj = null;
+    private AndroidJavaObject mAndroidGameObj = null;
     private AndroidJavaObject mActivity = null;
     private AndroidJavaObject mWindow = null;
     public static int gameReward = 1;
@@ -45,7 +45,7 @@ public class Evledex4Unity {
     {
         if (null == mAndroidAdClass)
         {
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         }
 
         if (null == mAndroidPayClass)
