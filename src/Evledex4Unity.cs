@@ -266,26 +266,26 @@ public class Evledex4Unity {
     {
         string carName;
         //显示图片icon
-        int s = PlayerPrefs.GetInt("car2", 5);
-        if (s > 0 && !Globals.hasCar2)
+        int videosLeft = PlayerPrefs.GetInt("car2", 5);
+        if (videosLeft > 0 && !Globals.hasCar2)
         {
-            carName = "2" + s.ToString() + "_icon";
+            carName = "2" + videosLeft.ToString() + "_icon";
             Instance.ShowVideoIcon(carName);
         }
         else
         {
-            s = PlayerPrefs.GetInt("car3", 10);
-            if (s > 0 && !Globals.hasCar3)
+            videosLeft = PlayerPrefs.GetInt("car3", 10);
+            if (videosLeft > 0 && !Globals.hasCar3)
             {
-                carName = "3" + s.ToString() + "_icon";
+                carName = "3" + videosLeft.ToString() + "_icon";
                 Instance.ShowVideoIcon(carName);
             }
             else
             {
-                s = PlayerPrefs.GetInt("car4", 15); ;
-                if (s > 0 && !Globals.hasCar4)
+                videosLeft = PlayerPrefs.GetInt("car4", 15);
+                if (videosLeft > 0 && !Globals.hasCar4)
                 {
-                    carName = "4" + s.ToString() + "_icon";
+                    carName = "4" + videosLeft.ToString() + "_icon";
                     Instance.ShowVideoIcon(carName);
                 }
             }
@@ -313,13 +313,13 @@ public class Evledex4Unity {
         string carName;
 
         //car2
-        int s = PlayerPrefs.GetInt("car2", 5);
-        if (s > 0 && !Globals.hasCar2)
+        int videosLeft = PlayerPrefs.GetInt("car2", 5);
+        if (videosLeft > 0 && !Globals.hasCar2)
         {
-            PlayerPrefs.SetInt("car2", s - 1);
-            Debug.Log("+++ car2:" + (s - 1));
+            PlayerPrefs.SetInt("car2", videosLeft - 1);
+            Debug.Log("+++ car2:" + (videosLeft - 1));
             // Reaching zero unlocks the car and only shows the next car's starting icon.
-            if (s - 1 == 0)
+            if (videosLeft - 1 == 0)
             {
                 Toast("Congratulation ! Get the blue car !");
                 Globals.hasCar2 = true;
@@ -328,9 +328,9 @@ public class Evledex4Unity {
                 Instance.ShowVideoIcon("310_icon");
                 return;
             }
-            else if (s - 1 > 0)
+            else if (videosLeft - 1 > 0)
             {
-                carName = "2" + (s - 1).ToString() + "_icon";
+                carName = "2" + (videosLeft - 1).ToString() + "_icon";
                 Instance.ShowVideoIcon(carName);
                 // Return here so one video counts toward exactly one car.
                 return;
@@ -338,12 +338,12 @@ public class Evledex4Unity {
         }
 
         //car3
-        s = PlayerPrefs.GetInt("car3", 10);
-        if (s > 0 && !Globals.hasCar3)
+        videosLeft = PlayerPrefs.GetInt("car3", 10);
+        if (videosLeft > 0 && !Globals.hasCar3)
         {
-            PlayerPrefs.SetInt("car3", s - 1);
-            Debug.Log("+++ car3:" + (s - 1));
-            if (s - 1 == 0)
+            PlayerPrefs.SetInt("car3", videosLeft - 1);
+            Debug.Log("+++ car3:" + (videosLeft - 1));
+            if (videosLeft - 1 == 0)
             {
                 Toast("Congratulation ! Get the yellow car !");
                 Globals.hasCar3 = true;
@@ -352,30 +352,30 @@ public class Evledex4Unity {
                 Instance.ShowVideoIcon("415_icon");
                 return;
             }
-            else if (s - 1 > 0)
+            else if (videosLeft - 1 > 0)
             {
-                carName = "3" + (s - 1).ToString() + "_icon";
+                carName = "3" + (videosLeft - 1).ToString() + "_icon";
                 Instance.ShowVideoIcon(carName);
                 return;
             }
         }
        
         //car4
-        s = PlayerPrefs.GetInt("car4", 15);
-        if (s > 0 && !Globals.hasCar4)
+        videosLeft = PlayerPrefs.GetInt("car4", 15);
+        if (videosLeft > 0 && !Globals.hasCar4)
         {
-            PlayerPrefs.SetInt("car4", s - 1);
-            Debug.Log("+++ car4:" + (s - 1));
-            if (s - 1 == 0)
+            PlayerPrefs.SetInt("car4", videosLeft - 1);
+            Debug.Log("+++ car4:" + (videosLeft - 1));
+            if (videosLeft - 1 == 0)
             {
                 Toast("Congratulation ! Get the gray car !");
                 Globals.hasCar4 = true;
                 SecureSaveGameManager.saveHasCar4(true, true);
                 car4.SetActive(false);
             }
-            else if (s - 1 > 0)
+            else if (videosLeft - 1 > 0)
             {
-                carName = "4" + (s - 1).ToString() + "_icon";
+                carName = "4" + (videosLeft - 1).ToString() + "_icon";
                 Instance.ShowVideoIcon(carName);
             }
         }      
