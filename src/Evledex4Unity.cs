@@ -210,9 +210,9 @@ public class Evledex4Unity {
 		}
 	}
 
-    public bool OnBtnClick(GameObject temp)
+    public bool OnBtnClick(GameObject button)
     {     
-        string strname = temp.name;
+        string strname = button.name;
         Debug.Log("+ _ + Click " + strname);
         switch (strname)
         {
@@ -458,9 +458,9 @@ public class Evledex4Unity {
         }
     }
 
-    public static bool SetWord1(string mText)
+    public static bool SetWord1(string text)
     {
-        if (mText.Equals("One Time Offer"))
+        if (text.Equals("One Time Offer"))
         {         
             return true;
         }
